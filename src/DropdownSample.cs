@@ -1,0 +1,21 @@
+using TMPro;
+using UnityEngine;
+
+public class DropdownSample : MonoBehaviour
+{
+    [SerializeField]
+    private TextMeshProUGUI text;
+
+    [SerializeField]
+    private TMP_Dropdown dropdownWithoutPlaceholder;
+
+    [SerializeField]
+    private TMP_Dropdown dropdownWithPlaceholder;
+
+    public void OnButtonClick()
+    {
+        // Only the placeholder dropdown is checked: a value of -1 there means nothing is chosen,
+        // so the error text is shown.
+        text.text = dropdownWithPlaceholder.value > -1 ? "Selected values:\n" + dropdownWithoutPlaceholder.value.ToString() + " - " + dropdownWithPlaceholder.value.ToString() : "Error: Please make a selection";
+    }
+}
