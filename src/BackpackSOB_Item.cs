@@ -1,5 +1,11 @@
 using UnityEngine;
 
+public enum itemType
+{
+    NormalDice,
+    AngleDice
+}
+
 /// <summary>
 /// One asset per item definition. BackpackManager.CreateItem reads its sprite and info.
 /// </summary>

@@ -1,5 +1,12 @@
 using UnityEngine;
 
+public enum CardType
+{
+    勇气,
+    祝福,
+    冷静
+}
+
 /// <summary>
 /// Card asset data. The slot UI shows the name and icon.
 /// </summary>

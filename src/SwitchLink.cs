@@ -1,5 +1,11 @@
 using UnityEngine;
 
+public enum SwitchType
+{
+    ElevatorController,
+    BridgeController
+}
+
 //装置连接脚本
 public class SwitchLink : MonoBehaviour
 {
