@@ -80,14 +80,12 @@ public static class Level
     {
         string last = null;
         var box = Dialogue.Instance.dialogueBox.GetComponent<TextMeshProUGUI>();
-        for (int i = 0; i < 40 && !Dialogue.Instance.finish; i++)
+        for (int i = 0; i < 40 && !Host.RunUntil(() => Dialogue.Instance.finish, 0.5f); i++)
         {
-            Host.Run(0.5f);
-            if (box.gameObject.activeSelf && box.text != last) show?.Invoke(last = box.text);
+            if (box.text != last) show?.Invoke(last = box.text);
             Host.Press(KeyCode.Space);
             Host.Frame();
         }
-        Host.Run(0.5f);
     }
 
     public static MissionManager Missions()
