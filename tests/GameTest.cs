@@ -10,7 +10,9 @@ using Xunit;
 /// </summary>
 public abstract class GameTest
 {
-    protected GameTest()
+    protected GameTest() => Fresh();
+
+    protected static void Fresh()
     {
         Host.Reset();
         UnityEngine.Random.InitState(1);
