@@ -21,6 +21,9 @@ public class EnemyControllerBase : DuelistBase
         this.enemySob = enemySob;
         maxHp = enemySob.maxHP;
         nowHp = enemySob.nowHP;
+        bravePoint = enemySob.bravePoint;
+        blessPoint = enemySob.blessPoint;
+        soberPoint = enemySob.soberPoint;
         nameTMP.text = enemySob.enemyName;
         nameTMP.gameObject.SetActive(true);
         enemyImage.sprite = enemySob.sprite;

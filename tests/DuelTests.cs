@@ -138,7 +138,7 @@ public class DuelTests : GameTest
     public void DuelRound_LowerRollGivesTheEnemyTheAdvantage_TieStalematesBoth()
     {
         var tapHit = Level.Card<TapHit>("敲击", CardType.勇气);
-        Assert.Equal((2, 2), Round(tapHit, tapHit, Lower));
+        Assert.Equal((4, 2), Round(tapHit, tapHit, Lower));
         Assert.Equal((0, 0), Round(tapHit, tapHit, Tie));
     }
 
@@ -148,7 +148,7 @@ public class DuelTests : GameTest
         Assert.Equal((0, 6), Round(Level.Card<TapHit>("敲击", CardType.祝福), None(), Higher, bless: 4));
         Assert.Equal((0, 4), Round(Level.Card<TripleSpeed>("三倍速", CardType.祝福), None(), Higher, bless: 4));
         Assert.Equal((3, 0), Round(Level.Card<TripleSpeed>("三倍速", CardType.祝福), None(), Lower));
-        Assert.Equal((2, 0), Round(None(), Level.Card<TripleSpeed>("三倍速", CardType.勇气), Lower));
+        Assert.Equal((4, 0), Round(None(), Level.Card<TripleSpeed>("三倍速", CardType.勇气), Lower));
     }
 
     [Fact]

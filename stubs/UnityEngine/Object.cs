@@ -223,7 +223,6 @@ namespace UnityEngine
             set => localPosition = m_Parent == null ? value : value - m_Parent.position;
         }
 
-        public Quaternion rotation { get => new Quaternion { eulerAngles = eulerAngles }; set => eulerAngles = value.eulerAngles; }
         public Vector3 forward => new Vector3(0, 0, 1);
         public Transform root => m_Parent == null ? this : m_Parent.root;
         public int childCount => children.Count;

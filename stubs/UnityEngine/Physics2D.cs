@@ -15,11 +15,10 @@ namespace UnityEngine
         public Vector2 velocity;
         public RigidbodyType2D bodyType = RigidbodyType2D.Dynamic;
         public float gravityScale = 1f;
-        public float mass = 1f;
         public PhysicsMaterial2D sharedMaterial;
 
         public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force) =>
-            velocity += force / mass * (mode == ForceMode2D.Impulse ? 1f : Time.fixedDeltaTime);
+            velocity += force * (mode == ForceMode2D.Impulse ? 1f : Time.fixedDeltaTime);
     }
 
     public class PhysicsMaterial2D : Object
