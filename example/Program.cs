@@ -14,7 +14,6 @@ Host.RegisterScene(0, Build);
 Build();
 Host.Frame();
 
-
 void Build()
 {
     var camera = Level.Camera();
