@@ -14,7 +14,7 @@ namespace UnityEngine
         public static int frameCount => Host.frameCount;
     }
 
-    public enum KeyCode { None = 0, Space = 32, B = 98, E = 101, R = 114, Mouse0 = 323, Mouse1 = 324 }
+    public enum KeyCode { Space = 32, B = 98, E = 101, R = 114, Mouse0 = 323, Mouse1 = 324 }
 
     public static class Input
     {
