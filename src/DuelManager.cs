@@ -40,6 +40,7 @@ public class DuelManager : MonoBehaviour
     {
         this.cardEnemy = cardEnemy;
         isDuel = true;
+        canPlay = false;
         duelUI.SetActive(true);
         var sequence = DOTween.Sequence();
         sequence.Append(enemy.Init(enemySob));

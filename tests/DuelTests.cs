@@ -208,6 +208,19 @@ public class DuelTests : GameTest
         Assert.True(Player.Instance.canMove);
         Assert.Same(duel.GetComponent<AttackSet>().loop, duel.GetComponent<AudioSource>().clip);
 
+        // A second duel in the same scene is locked until its own intro ends.
+        Level.Enemy(new Vector2(6, 0), "DialogueB2", 20, None());
+        Host.Run(1.5f);
+        Player.Instance.transform.position = new Vector3(6, 0);
+        Host.Run(0.5f);
+        Level.Talk();
+        Host.Frame();
+        Assert.True(duel.isDuel);
+        Assert.False(duel.canPlay);
+        Level.PlayCard(Slot(duel));
+        Assert.False(Slot(duel).onUse);
+        Assert.True(Host.RunUntil(() => duel.canPlay, 10));
+
         var list = Level.Add<EnemyList>("EnemyList");
         list.cardEnemy.Add(enemy.gameObject);
         list.killList.Add(false);
