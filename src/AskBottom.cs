@@ -12,11 +12,9 @@ public class AskBottom : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Any collider leaving clears the flag, not only the player.
-    /// </summary>
     private void OnTriggerExit2D(Collider2D collision)
     {
-        isPlayer = false;
+        if (collision != null && collision.gameObject.CompareTag("Player"))
+            isPlayer = false;
     }
 }

@@ -155,8 +155,10 @@ public class Astar : MonoBehaviour
         sourceGridX = (int)(Mathf.Round(sourceX - transformX) / cellSizeX);
         sourceGridY = (int)(Mathf.Round(sourceY - transformY) / cellSizeY);
         grid5 = GetComponent<GridCreate>().gridArray[sourceGridX, sourceGridY];
-        // Neighbours lie r cells away. The source must stay at least r cells inside the grid edge,
-        // or these lookups throw.
+        // Neighbours lie r cells away. A widened r stops at the grid edge; the source itself must
+        // stay at least one cell inside it, or these lookups throw.
+        GameObject[,] cells = GetComponent<GridCreate>().gridArray;
+        r = Mathf.Max(1, Mathf.Min(r, sourceGridX, sourceGridY, cells.GetLength(0) - 1 - sourceGridX, cells.GetLength(1) - 1 - sourceGridY));
         grid4 = GetComponent<GridCreate>().gridArray[sourceGridX - r, sourceGridY];
         grid6 = GetComponent<GridCreate>().gridArray[sourceGridX + r, sourceGridY];
         grid2 = GetComponent<GridCreate>().gridArray[sourceGridX, sourceGridY + r];
@@ -410,6 +412,10 @@ public class Astar : MonoBehaviour
     }
     IEnumerator flagDown()
     {
+        // The cells flagged this frame: by the next frame the fields may hold the source's new
+        // neighbours.
+        GameObject grid1 = this.grid1, grid2 = this.grid2, grid3 = this.grid3, grid4 = this.grid4, grid5 = this.grid5,
+            grid6 = this.grid6, grid7 = this.grid7, grid8 = this.grid8, grid9 = this.grid9;
         yield return null;
         grid1.GetComponent<GridSet>().flag = false;
         grid2.GetComponent<GridSet>().flag = false;

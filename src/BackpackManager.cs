@@ -18,6 +18,7 @@ public class BackpackManager : MonoBehaviour
         if(instance != null)
         {
             Destroy(this);
+            return;
         }
         instance = this;
     }

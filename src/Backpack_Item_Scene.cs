@@ -10,10 +10,13 @@ public class Backpack_Item_Scene : MonoBehaviour
         // Only the player picks items up; the scene object is then destroyed.
         if (collision.gameObject.CompareTag("Player"))
         {
+            // A cell is made only for an item the list does not hold yet.
+            bool isNew = !backpackInventory.itemList.Contains(thisItem);
             AddNewItem();
 
             //生成背包物品脚本
-            BackpackManager.CreateItem(thisItem);
+            if (isNew)
+                BackpackManager.CreateItem(thisItem);
 
             //删除自身
             Destroy(gameObject);

@@ -41,12 +41,10 @@ public class ButtonTest : MonoBehaviour
 
     }
 
-    /// <summary>
-    /// Set for any collider, while the message shows only for the player.
-    /// </summary>
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        triggerStay = true;
+        if (collision.gameObject.tag == "Player")
+            triggerStay = true;
     }
 
     private void OnTriggerStay2D(Collider2D collision)
@@ -59,6 +57,8 @@ public class ButtonTest : MonoBehaviour
 
     private void OnTriggerExit2D(Collider2D collision)
     {
+        if (collision.gameObject.tag != "Player")
+            return;
         triggerStay = false;
         message.SetActive(false);
     }

@@ -55,6 +55,8 @@ public class CardEnemy : MonoBehaviour
    public void Lose()
    {
         fighting = false;
+        // The enemy is not killed, so touching it again starts a new duel.
+        flag2 = false;
         // A lost duel drops HP to 0 only when it is above 0.
         if (Player.Instance.nowHp > 0) { Player.Instance.nowHp = 0; }
         

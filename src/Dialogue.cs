@@ -137,7 +137,7 @@ public class Dialogue : MonoBehaviour
         Player.Instance.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
 
         //表情设置
-        image.sprite = imageList[int.Parse(dialogueList[count].Substring(dialogueList[count].Length - 1))];
+        image.sprite = imageList[int.Parse(dialogueList[count].Substring(dialogueList[count].Length - 2, 2))];
 
         //文本动画
         textMeshPro.text = dialogueList[count].Substring(0, dialogueList[count].Length - 3);

@@ -29,6 +29,7 @@ public class ElevatorManager : MonoBehaviour
         if(instance != null)
         {
             Destroy(this);
+            return;
         }
         instance = this;
     }
@@ -90,10 +91,10 @@ public class ElevatorManager : MonoBehaviour
                 diceType = switchBag.item.type;
                 if(diceType == itemType.NormalDice)
                 {
-                    // q keeps allNum order and the roll spans its first to last value inclusive,
-                    // e.g. diceNum {2,3} gives q {1,4,5,6} and a roll of 1 to 6; empty q throws.
+                    // The roll is one of the faces in q, e.g. diceNum {2,3} gives q {1,4,5,6};
+                    // empty q throws.
                     var q = allNum.Except(diceNum).ToArray();
-                    floorSet = (byte)Random.Range(q[0], q[q.Length - 1] + 1);
+                    floorSet = (byte)q[Random.Range(0, q.Length)];
                     StartCoroutine(FloorSet(time, floorSet));
                 }
                 else if(diceType == itemType.AngleDice)
@@ -121,7 +122,7 @@ public class ElevatorManager : MonoBehaviour
             if (diceType == itemType.NormalDice)
             {
                 var q = allNum.Except(diceNum).ToArray();
-                csNum = (byte)Random.Range(q[0], q[q.Length - 1] + 1);
+                csNum = (byte)q[Random.Range(0, q.Length)];
                 if (Dialogue.Instance.finish)
                     Dialogue.Instance.SetDialogue("Ele6");
                 // Shows the first csNum blocks, so brige needs as many entries as the largest

@@ -91,7 +91,8 @@ public class ElevatorSystem : MonoBehaviour
 
     private void OnTriggerExit2D(Collider2D collision)
     {
-        playerStay = false;
+        if (collision != null && collision.gameObject.CompareTag("Player"))
+            playerStay = false;
     }
 
 }

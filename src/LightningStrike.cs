@@ -17,16 +17,16 @@ public class LightningStrike : CardControllerBase
 
     public override DG.Tweening.Tween StalematedUse()
     {
-        base.InferiorityUse();
+        base.StalematedUse();
         if (isBelongPlayer)
         {
             // Half the pool is truncated. A pool of 7 deals 3. UesCharge empties the pool even
             // though only half becomes damage.
-            DuelManager.instance.playerDuelController.TakeDamage((int)(DuelManager.instance.chargePool.UesCharge() * 0.5f), lightningEffect);
+            DuelManager.instance.enemy.TakeDamage((int)(DuelManager.instance.chargePool.UesCharge() * 0.5f), lightningEffect);
         }
         else
         {
-            DuelManager.instance.enemy.TakeDamage((int)(DuelManager.instance.chargePool.UesCharge() * 0.5f), lightningEffect);
+            DuelManager.instance.playerDuelController.TakeDamage((int)(DuelManager.instance.chargePool.UesCharge() * 0.5f), lightningEffect);
         }
         return null;
     }

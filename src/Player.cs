@@ -110,18 +110,15 @@ public class Player : MonoBehaviour
         // Built in Update and applied in FixedUpdate. x is scaled by fixedDeltaTime, so speed 150
         // at full input with a 0.02s step gives 3 units/s. y keeps the current fall speed.
         dir = new Vector3(h * speed * Time.fixedDeltaTime, rb.velocity.y);
-        // A jump press is only recorded while a Dialogue exists and finishPro is set. It stays
+        // A jump press is recorded when there is no Dialogue, or once finishPro is set. It stays
         // pending until Jump consumes it.
-        if (Dialogue.Instance != null)
+        if (Dialogue.Instance == null || Dialogue.Instance.finishPro)
         {
-            if (Dialogue.Instance.finishPro)
+            if (Input.GetKeyDown(KeyCode.Space))
             {
-                if (Input.GetKeyDown(KeyCode.Space))
+                if (jumpCount > 0)
                 {
-                    if (jumpCount > 0)
-                    {
-                        isJumpPressed = true;
-                    }
+                    isJumpPressed = true;
                 }
             }
         }

@@ -50,8 +50,9 @@ public class PortalGateController : MonoBehaviour
     //退出Trigger再开启
     private void OnTriggerExit2D(Collider2D collision)
     {
-        
-        // Any collider leaving re-enables teleporting.
+        if (!collision.CompareTag("Player"))
+            return;
+        // The player leaving re-enables teleporting.
         canteleport = true;
             
     }

@@ -26,6 +26,7 @@ public class ShaderPlayer : MonoBehaviour
             // On completion the image returns to its default material, so the final dissolve state
             // is not kept.
             targetImage.material = null;
+            Destroy(temp);
         };
         return tween;
     }

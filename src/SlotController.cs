@@ -83,7 +83,7 @@ public class SlotController : MonoBehaviour, IPointerEnterHandler, IEndDragHandl
     void UesCheck()
     {
         // A card is played only when dropped beyond useDistance from its rest position.
-        if (Vector2.Distance(defaultPos, transform.position) > useDistance && DuelManager.instance.canPlay)
+        if (Vector2.Distance(defaultPos, transform.localPosition) > useDistance && DuelManager.instance.canPlay)
         {
             Debug.Log("使用卡");
             // Play is locked at once, so no other slot can start a card during the 1-second move.
@@ -102,7 +102,7 @@ public class SlotController : MonoBehaviour, IPointerEnterHandler, IEndDragHandl
         {
             Debug.Log("未使用");
             // A short drag snaps straight back without animating.
-            transform.position = defaultPos;
+            transform.localPosition = defaultPos;
         }
     }
 
@@ -117,7 +117,7 @@ public class SlotController : MonoBehaviour, IPointerEnterHandler, IEndDragHandl
             return;
         }
 
-        if (Vector2.Distance(defaultPos, transform.position) > useDistance && DuelManager.instance.canPlay)
+        if (Vector2.Distance(defaultPos, transform.localPosition) > useDistance && DuelManager.instance.canPlay)
         {
             image.color = Color.white;
         }

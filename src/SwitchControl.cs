@@ -74,7 +74,9 @@ public class SwitchControl : MonoBehaviour
 
     private void OnTriggerExit2D(Collider2D collision)
     {
-        // Any collider leaving clears the selection; 0 means no device.
+        // The player leaving clears the selection; 0 means no device.
+        if (collision == null || !collision.gameObject.CompareTag("Player"))
+            return;
         flag = false;
         SwitchManager.switchID = 0;
     }

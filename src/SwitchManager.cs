@@ -30,6 +30,7 @@ public class SwitchManager : MonoBehaviour
         if(instance != null)
         {
             Destroy(this);
+            return;
         }
         instance = this;
     }

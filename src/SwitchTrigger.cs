@@ -36,6 +36,8 @@ public class SwitchTrigger : MonoBehaviour
 
     private void OnTriggerExit2D(Collider2D collision)
     {
+        if (collision == null || !collision.gameObject.CompareTag("Player"))
+            return;
         SwitchManager.switchID = 0;
         if(switchNode != null)
           switchNode.SetActive(false);

@@ -206,7 +206,7 @@ public class DeviceTests : GameTest
     }
 
     [Fact]
-    public void Job13_ElevatorRolls_NormalUsesTheSpanOfMissingFaces_AngleTheListedSpan()
+    public void Job13_ElevatorRolls_NormalDrawsTheMissingFaces_AngleTheListedSpan()
     {
         Stage();
         HashSet<int> Rolls(BackpackSOB_Item item)
@@ -224,7 +224,7 @@ public class DeviceTests : GameTest
             return seen;
         }
         Assert.Equal(new HashSet<int> { 3, 4, 5, 6 }, Rolls(Item(itemType.NormalDice, 1, 2)));
-        Assert.Equal(new HashSet<int> { 1, 2, 3, 4, 5, 6 }, Rolls(Item(itemType.NormalDice, 2, 3)));
+        Assert.Equal(new HashSet<int> { 1, 4, 5, 6 }, Rolls(Item(itemType.NormalDice, 2, 3)));
         Assert.Equal(new HashSet<int> { 3, 4, 5 }, Rolls(Item(itemType.AngleDice, 3, 5)));
 
         SwitchManager.switchID = 0;
@@ -249,5 +249,16 @@ public class DeviceTests : GameTest
         Assert.InRange(shown, 3, 5);
         Assert.All(manager.brige.Take(shown), b => Assert.True(b.activeSelf));
         Assert.Equal(Line("Ele6", 0), Shown);
+
+        // A normal dice lays only as many blocks as a face it does not list.
+        slot.item = Item(itemType.NormalDice, 2, 3);
+        var lengths = new HashSet<int>();
+        for (int i = 0; i < 100; i++)
+        {
+            manager.brige.ForEach(b => b.SetActive(false));
+            manager.RunBridge();
+            lengths.Add(manager.brige.Count(b => b.activeSelf));
+        }
+        Assert.Equal(new HashSet<int> { 1, 4, 5, 6 }, lengths);
     }
 }

@@ -55,6 +55,17 @@ public class DuelTests : GameTest
         return (20 - duel.playerDuelController.nowHp, enemyHp - duel.enemy.nowHp);
     }
 
+    /// <summary>Once the last card is back, the player steps up to the enemy at x and talks; the duel opens.</summary>
+    static void Challenge(DuelManager duel, float x)
+    {
+        Host.Run(1.5f);
+        Player.Instance.transform.position = new Vector3(x, 0);
+        Host.Run(0.5f);
+        Level.Talk();
+        Host.Frame();
+        Assert.True(duel.isDuel);
+    }
+
     static readonly Func<int, int, bool> Higher = (p, e) => p > e, Lower = (p, e) => p < e, Tie = (p, e) => p == e;
 
     [Fact]
@@ -119,8 +130,15 @@ public class DuelTests : GameTest
     {
         var tapHit = Level.Card<TapHit>("敲击", CardType.勇气);
         var (duel, enemy) = Open(tapHit, tapHit);
+        duel.duelUI.transform.position = new Vector3(0, 3);
         var slot = Slot(duel);
         var rest = slot.transform.position;
+        // A short drag is no play: the card goes back to its place under the moved UI.
+        Host.SetMouse(slot.duelCamera.WorldToScreenPoint(rest + new Vector3(0.5f, 0)));
+        slot.OnDrag(new UnityEngine.EventSystems.PointerEventData());
+        slot.OnEndDrag(new UnityEngine.EventSystems.PointerEventData());
+        Assert.False(slot.onUse);
+        Assert.Equal(rest, slot.transform.position);
         Play(duel, Higher);
         var mine = duel.playerCard;
         var theirs = enemy.enemySob.cardSobs[0].cardController;
@@ -165,7 +183,7 @@ public class DuelTests : GameTest
         var (duel, _) = Open(Level.Card<LightningStrike>("闪电", CardType.冷静), Level.Card<PlayGuitar>("弹吉他", CardType.祝福));
         Play(duel, Tie);
         int roll = duel.playerCard.rollPoint;
-        Assert.Equal((3 + (roll + 3) / 2, 0), (20 - duel.playerDuelController.nowHp, 20 - duel.enemy.nowHp));
+        Assert.Equal((3, (roll + 3) / 2), (20 - duel.playerDuelController.nowHp, 20 - duel.enemy.nowHp));
         Assert.Equal("0", duel.chargePool.text.text);
 
         Assert.Equal((0, 3), Round(Level.Card<PlayGuitar>("弹吉他", CardType.祝福), None(), Lower));
@@ -210,12 +228,7 @@ public class DuelTests : GameTest
 
         // A second duel in the same scene is locked until its own intro ends.
         Level.Enemy(new Vector2(6, 0), "DialogueB2", 20, None());
-        Host.Run(1.5f);
-        Player.Instance.transform.position = new Vector3(6, 0);
-        Host.Run(0.5f);
-        Level.Talk();
-        Host.Frame();
-        Assert.True(duel.isDuel);
+        Challenge(duel, 6);
         Assert.False(duel.canPlay);
         Level.PlayCard(Slot(duel));
         Assert.False(Slot(duel).onUse);
@@ -236,5 +249,9 @@ public class DuelTests : GameTest
         Assert.False(duel.isDuel);
         Assert.Equal(0, Player.Instance.nowHp);
         Assert.True(enemy.gameObject.activeSelf && !enemy.kill);
+
+        // The enemy that won can be challenged again.
+        Player.Instance.transform.position = Vector3.zero;
+        Challenge(duel, 3);
     }
 }

@@ -28,6 +28,15 @@ public class MovementTests : GameTest
         Host.SetAxis("Horizontal", -1);
         Host.Run(0.04f);
         Assert.Equal(-1f, player.transform.localScale.x);
+
+        // A scene with no dialogue takes the jump too.
+        Fresh();
+        Level.Ground(new Vector2(0, -1.5f), 60);
+        rb = Level.Player(Vector2.zero).GetComponent<Rigidbody2D>();
+        Host.Run(0.1f);
+        Host.Press(KeyCode.Space);
+        Host.Run(0.04f);
+        Assert.True(rb.velocity.y > 7);
     }
 
     [Fact]
@@ -209,6 +218,27 @@ public class MovementTests : GameTest
         Assert.True(source.transform.position.x > -5);
         Assert.Contains("(8.00, 5.00)", astar.textMeshProUGUI.text);
         Assert.Contains("(2.00, 5.00)", astar.textMeshProUGUI.text);
+
+        // A source that enters the next cell on its first step leaves no cell flagged behind.
+        Fresh();
+        Level.Player(new Vector2(100, 100));
+        (grid, _, _) = Grid(new Vector2(-3.52f, 1), new Vector2(7, 1));
+        Host.Run(0.3f);
+        Assert.Equal((false, Color.white), (At(1, 5).flag, At(1, 5).GetComponent<SpriteRenderer>().color));
+    }
+
+    [Fact]
+    public void PathFinding_BlockedStepsWidenTheSearchNoFurtherThanTheGridEdge()
+    {
+        Level.Player(new Vector2(100, 100));
+        var wall = Level.Add<BoxCollider2D>("Map");
+        wall.tag = "Map";
+        wall.transform.position = new Vector3(-5, 2);
+        wall.size = new Vector2(1, 10.5f);
+        var (_, astar, source) = Grid(new Vector2(-7, 1), new Vector2(7, -7));
+        Host.Run(0.3f);
+        Assert.Contains("当前选择方向: 8", astar.textMeshProUGUI.text);
+        Assert.Equal(Vector2.zero, source.velocity);
     }
 
     [Fact]

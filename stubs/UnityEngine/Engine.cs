@@ -59,6 +59,13 @@ namespace UnityEngine
         public static float Abs(float f) => Math.Abs(f);
         public static int Abs(int value) => Math.Abs(value);
         public static int Clamp(int value, int min, int max) => Math.Min(Math.Max(value, min), max);
+        public static int Max(int a, int b) => Math.Max(a, b);
+        public static int Min(params int[] values)
+        {
+            int min = values[0];
+            foreach (int value in values) min = Math.Min(min, value);
+            return min;
+        }
     }
 
     public static class Random
