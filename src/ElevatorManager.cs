@@ -50,12 +50,11 @@ public class ElevatorManager : MonoBehaviour
     {
         // Plays a floor dialogue (Ele1 to Ele3, any other floor Ele4) if none is running, and
         // shows the target on the display at once.
-        var temp = floor;
-        switch (temp)
+        switch (floor)
         {
-            case (byte)1:if (Dialogue.Instance.finish) Dialogue.Instance.SetDialogue("Ele1");break;
-            case (byte)2:if (Dialogue.Instance.finish) Dialogue.Instance.SetDialogue("Ele2");break;
-            case (byte)3:if (Dialogue.Instance.finish) Dialogue.Instance.SetDialogue("Ele3"); break;
+            case 1:if (Dialogue.Instance.finish) Dialogue.Instance.SetDialogue("Ele1");break;
+            case 2:if (Dialogue.Instance.finish) Dialogue.Instance.SetDialogue("Ele2");break;
+            case 3:if (Dialogue.Instance.finish) Dialogue.Instance.SetDialogue("Ele3"); break;
             default:if (Dialogue.Instance.finish) Dialogue.Instance.SetDialogue("Ele4"); break;
         }
             
@@ -74,7 +73,7 @@ public class ElevatorManager : MonoBehaviour
 
         // floorSet is overwritten by every new roll, so an older coroutine whose target is stale
         // does not move the elevator.
-        if(temp == floorSet)
+        if(floor == floorSet)
             elevator.GetComponent<ElevatorSystem>().floor = floorSet;
     }
 

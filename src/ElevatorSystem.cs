@@ -14,7 +14,7 @@ public class ElevatorSystem : MonoBehaviour
     [Header("电梯速度")]
     float speed = 120;
     [Header("电梯缓冲距离")]
-    float temp = 0.05f;
+    float bufferDistance = 0.05f;
     private Rigidbody2D rb;
     public bool stop = true;
     [HideInInspector]
@@ -34,7 +34,7 @@ public class ElevatorSystem : MonoBehaviour
         // Floors are 1-based; 0 or a number above the list count holds the elevator still.
         if (floor >= 1 && floor <= elevatorPos.Count)
         {
-            Move((floor - 1));
+            Move(floor - 1);
         }
         else
         {
@@ -51,7 +51,7 @@ public class ElevatorSystem : MonoBehaviour
         //一旦到达目标 停止移动
 
         //缓冲范围
-        if (transform.position.y < elevatorPos[floor].y + temp && transform.position.y > elevatorPos[floor].y - temp)
+        if (transform.position.y < elevatorPos[floor].y + bufferDistance && transform.position.y > elevatorPos[floor].y - bufferDistance)
         {
             // Anywhere within 0.05 of the stored height counts as arrived, e.g. a target of 3.00
             // stops between 2.95 and 3.05.
