@@ -61,7 +61,7 @@ public class Dialogue : MonoBehaviour
         textMeshPro = GetComponentInChildren<TextMeshProUGUI>();
         audioSource = GetComponent<AudioSource>();
         canvasGroup = GetComponent<CanvasGroup>();
-        dialogueBox.gameObject.SetActive(false);
+        dialogueBox.SetActive(false);
         //image对象父级别应当是画布，否则出问题
         image.gameObject.SetActive(false);
     }
@@ -92,7 +92,7 @@ public class Dialogue : MonoBehaviour
                     // set only when the fade ends.
                     canvasGroup.DOFade(0, logInSpeed).OnComplete(() =>
                     {
-                        dialogueBox.gameObject.SetActive(false);
+                        dialogueBox.SetActive(false);
                         image.gameObject.SetActive(false);
                         Player.Instance.canMove = true;
                         finish = true;
@@ -128,7 +128,7 @@ public class Dialogue : MonoBehaviour
 
         dialogueLength = dialogueList.Length;
         count = 0;
-        dialogueBox.gameObject.SetActive(true);
+        dialogueBox.SetActive(true);
         image.gameObject.SetActive(true);
 
         //玩家锁定

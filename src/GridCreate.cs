@@ -62,7 +62,7 @@ public class GridCreate : MonoBehaviour
                 GameObject grid = Instantiate(gridPrefab, this.transform);
                 grid.transform.position = pos;
                 //添加标签
-                grid.gameObject.tag = "AstarGrid";
+                grid.tag = "AstarGrid";
                 //给预制体添加坐标
                 grid.GetComponent<GridSet>().gridPos = new Vector2(i, j);
                 //重命名

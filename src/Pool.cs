@@ -34,12 +34,12 @@ public class Pool : MonoBehaviour
 
     void actionOnGet(GameObject obj)
     { 
-        obj.gameObject.SetActive(true);
+        obj.SetActive(true);
     }
 
     void actionOnRelease(GameObject obj)
     {
-        obj.gameObject.SetActive(false);
+        obj.SetActive(false);
     }
 
     void actionOnDestroy(GameObject obj)
