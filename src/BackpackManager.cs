@@ -50,10 +50,10 @@ public class BackpackManager : MonoBehaviour
     /// </summary>
     public static void CreateItem(BackpackSOB_Item sobItem)
     {
-        Backpack_Cell backpack_Cell1 = Instantiate(instance.cellData, instance.grid.transform.position, Quaternion.identity);
-        backpack_Cell1.gameObject.transform.SetParent(instance.grid.transform);
-        backpack_Cell1.sobCell = sobItem;
-        backpack_Cell1.image.sprite = sobItem.itemImage;
-        backpack_Cell1.info = sobItem.itemInfo;
+        Backpack_Cell cell = Instantiate(instance.cellData, instance.grid.transform.position, Quaternion.identity);
+        cell.gameObject.transform.SetParent(instance.grid.transform);
+        cell.sobCell = sobItem;
+        cell.image.sprite = sobItem.itemImage;
+        cell.info = sobItem.itemInfo;
     }
 }

@@ -44,8 +44,8 @@ public class MissionManager : MonoBehaviour
     {
         for (int i = 0; i < missionCount; i++)
         {
-            Vector3 vector3 = new Vector3(transform.position.x, transform.position.y - height * (i + 1), transform.position.z);
-            GameObject go = Instantiate(mission, vector3, Quaternion.identity, transform);
+            Vector3 position = new Vector3(transform.position.x, transform.position.y - height * (i + 1), transform.position.z);
+            GameObject go = Instantiate(mission, position, Quaternion.identity, transform);
             go.name = "Mission" + (i + 1).ToString();
         }
     }
@@ -61,8 +61,8 @@ public class MissionManager : MonoBehaviour
         {
             // MissionUpdate repositions every child each frame, so this start position holds only
             // until then.
-            Vector3 vector3 = new Vector3(transform.position.x, transform.position.y - height * (transform.childCount + 1), transform.position.z);
-            GameObject go = Instantiate(mission, vector3, Quaternion.identity, transform);
+            Vector3 position = new Vector3(transform.position.x, transform.position.y - height * (transform.childCount + 1), transform.position.z);
+            GameObject go = Instantiate(mission, position, Quaternion.identity, transform);
             // MissionDelete finds the entry again by this name.
             go.name = "Mission" + missionNum;
             go.GetComponentInChildren<TextMeshProUGUI>().text = str;
@@ -92,11 +92,9 @@ public class MissionManager : MonoBehaviour
     {
         for (int i = 0; i < transform.childCount; i++)
         {
-            GameObject gameObject = transform.GetChild(i).gameObject;
             // Child i sits height * i below this transform, e.g. height 1 puts the third child at
             // y - 2; removing one closes the gap.
-            Vector3 vector3 = new Vector3(transform.position.x, transform.position.y - height * (i), transform.position.z);
-            gameObject.transform.position = vector3;
+            transform.GetChild(i).position = new Vector3(transform.position.x, transform.position.y - height * i, transform.position.z);
         }
     }
 }

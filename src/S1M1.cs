@@ -147,9 +147,9 @@ public class S1M1 : MonoBehaviour
             backGround.SetActive(false);
         }
     }
-    IEnumerator AlphaTimer(Graphic graphic, float alpha, float duration, bool igmoreTimeScale, float time)
+    IEnumerator AlphaTimer(Graphic graphic, float alpha, float duration, bool ignoreTimeScale, float time)
     {
-        graphic.CrossFadeAlpha(alpha, duration, igmoreTimeScale);
+        graphic.CrossFadeAlpha(alpha, duration, ignoreTimeScale);
         yield return new WaitForSeconds(time);
     }
 

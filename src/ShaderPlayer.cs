@@ -16,17 +16,17 @@ public class ShaderPlayer : MonoBehaviour
     {
         // A per-call copy lets each image dissolve on its own. _Fade runs from 0 to endValue over
         // duration.
-        Material temp=Instantiate(dissolveMaterial);
-        targetImage.material = temp;
+        Material material=Instantiate(dissolveMaterial);
+        targetImage.material = material;
         float dissolveFill = 0;
         Tween tween=DOTween.To(() => dissolveFill, x => dissolveFill = x, endValue, duration)
-            .OnUpdate(() => temp.SetFloat("_Fade", dissolveFill));
+            .OnUpdate(() => material.SetFloat("_Fade", dissolveFill));
         tween.onComplete += () =>
         {
             // On completion the image returns to its default material, so the final dissolve state
             // is not kept.
             targetImage.material = null;
-            Destroy(temp);
+            Destroy(material);
         };
         return tween;
     }

@@ -16,7 +16,7 @@ public class SlotController : MonoBehaviour, IPointerEnterHandler, IEndDragHandl
     public CardSob cardSob;
     public CardType slotType;
     public Camera duelCamera;
-    GameObject OB;
+    GameObject cardObject;
 
     Image image;
     /// <summary>
@@ -31,18 +31,18 @@ public class SlotController : MonoBehaviour, IPointerEnterHandler, IEndDragHandl
 
     void OnDisable()
     {
-        Destroy(OB);
+        Destroy(cardObject);
     }
 
     public void Init()
     {
-        OB = Instantiate(cardSob.cardControllerPrefeb, cardSlot);
-        OB.GetComponent<ShowCardUi>().ShowCard(cardSob);
-        card = OB.GetComponent<CardControllerBase>();
+        cardObject = Instantiate(cardSob.cardControllerPrefeb, cardSlot);
+        cardObject.GetComponent<ShowCardUi>().ShowCard(cardSob);
+        card = cardObject.GetComponent<CardControllerBase>();
         // The played card takes the slot's type, not the asset's type.
         card.cardType = slotType;
         card.isBelongPlayer = true;
-        image = OB.GetComponent<Image>();
+        image = cardObject.GetComponent<Image>();
     }
 
     public void OnDrag(PointerEventData eventData)
