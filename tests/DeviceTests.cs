@@ -64,7 +64,7 @@ public class DeviceTests : GameTest
     static Backpack_Cell CellIn(GameObject grid) => grid.transform.GetChild(0).GetComponent<Backpack_Cell>();
 
     [Fact]
-    public void Job11_Backpack_PickUpOpenHoverAndClearAtStart()
+    public void Backpack_PickUpOpenHoverAndClearAtStart()
     {
         var player = Stage();
         var inventory = ScriptableObject.CreateInstance<BackpackSOB_Inventory>();
@@ -104,7 +104,7 @@ public class DeviceTests : GameTest
     }
 
     [Fact]
-    public void Job12_DeviceSlots_ClickMovesTheItemInAndBack()
+    public void DeviceSlots_ClickMovesTheItemInAndBack()
     {
         var player = Stage();
         var inventory = ScriptableObject.CreateInstance<BackpackSOB_Inventory>();
@@ -161,7 +161,7 @@ public class DeviceTests : GameTest
     }
 
     [Fact]
-    public void Job13_Elevator_RollsAFloorAndCarriesThePlayerThere()
+    public void Elevator_RollsAFloorAndCarriesThePlayerThere()
     {
         var player = Stage();
         var slot = Slot(1, Item(itemType.AngleDice, 2, 3));
@@ -206,7 +206,7 @@ public class DeviceTests : GameTest
     }
 
     [Fact]
-    public void Job13_ElevatorRolls_NormalDrawsTheMissingFaces_AngleTheListedSpan()
+    public void ElevatorRolls_NormalDrawsTheMissingFaces_AngleTheListedSpan()
     {
         Stage();
         HashSet<int> Rolls(BackpackSOB_Item item)
@@ -234,7 +234,7 @@ public class DeviceTests : GameTest
     }
 
     [Fact]
-    public void Job14_Bridge_ShowsAsManyBlocksAsTheRoll()
+    public void Bridge_ShowsAsManyBlocksAsTheRoll()
     {
         Stage();
         var slot = Slot(1, Item(itemType.AngleDice, 3, 5));

@@ -69,7 +69,7 @@ public class DuelTests : GameTest
     static readonly Func<int, int, bool> Higher = (p, e) => p > e, Lower = (p, e) => p < e, Tie = (p, e) => p == e;
 
     [Fact]
-    public void Job24_DuelStart_AfterTheEnemysTalk()
+    public void DuelStart_AfterTheEnemysTalk()
     {
         var camera = Level.Camera();
         var player = Stage();
@@ -98,7 +98,7 @@ public class DuelTests : GameTest
     }
 
     [Fact]
-    public void Job24_Npc1_DuelOpensAfterTheFirstTalkOnly()
+    public void Npc1_DuelOpensAfterTheFirstTalkOnly()
     {
         var camera = Level.Camera();
         var player = Stage();
@@ -126,7 +126,7 @@ public class DuelTests : GameTest
     }
 
     [Fact]
-    public void Job25_DuelRound_HigherRollTakesTheAdvantage()
+    public void DuelRound_HigherRollTakesTheAdvantage()
     {
         var tapHit = Level.Card<TapHit>("敲击", CardType.勇气);
         var (duel, enemy) = Open(tapHit, tapHit);
@@ -214,7 +214,7 @@ public class DuelTests : GameTest
     }
 
     [Fact]
-    public void Job26_DuelEnd_WinHidesTheEnemy_LossEmptiesThePlayersHp()
+    public void DuelEnd_WinHidesTheEnemy_LossEmptiesThePlayersHp()
     {
         var guitar = Level.Card<PlayGuitar>("弹吉他", CardType.祝福);
         var (duel, enemy) = Open(guitar, None(), enemyHp: 3);

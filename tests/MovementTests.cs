@@ -4,7 +4,7 @@ using Xunit;
 public class MovementTests : GameTest
 {
     [Fact]
-    public void Job01_WalkAndJump_TwoJumpsThenNoThird()
+    public void WalkAndJump_TwoJumpsThenNoThird()
     {
         var player = Stage();
         var rb = player.GetComponent<Rigidbody2D>();
@@ -40,7 +40,7 @@ public class MovementTests : GameTest
     }
 
     [Fact]
-    public void Job02_Footsteps_AtMostEveryTimeTarget_NoneWhileLocked()
+    public void Footsteps_AtMostEveryTimeTarget_NoneWhileLocked()
     {
         var player = Stage();
         var feet = player.gameObject.AddComponent<FootSound>();
@@ -64,7 +64,7 @@ public class MovementTests : GameTest
     }
 
     [Fact]
-    public void Job03_CameraAndBackgroundFollowThePlayer()
+    public void CameraAndBackgroundFollowThePlayer()
     {
         var player = Stage();
         var camera = Level.Camera().gameObject.AddComponent<CameraWithWater>();
@@ -79,7 +79,7 @@ public class MovementTests : GameTest
     }
 
     [Fact]
-    public void Job15_Hook_SpaceLinksInsideBoxAndCutsAgain()
+    public void Hook_SpaceLinksInsideBoxAndCutsAgain()
     {
         var player = Stage();
         var hook = Level.Add<SpringJoint2D>("Hook");
@@ -107,7 +107,7 @@ public class MovementTests : GameTest
     }
 
     [Fact]
-    public void Job16_Portal_MovesAfterStayTime_PartnerDoesNotSendBack()
+    public void Portal_MovesAfterStayTime_PartnerDoesNotSendBack()
     {
         var player = Stage();
         var a = Area<PortalGateController>(new Vector2(0, 0), 2);
@@ -124,7 +124,7 @@ public class MovementTests : GameTest
     }
 
     [Fact]
-    public void Job17_MovingPlatform_GoesWaitsAndComesBack()
+    public void MovingPlatform_GoesWaitsAndComesBack()
     {
         var tile = Level.Add<MoveTileController>("Platform");
         tile.toPOS = new GameObject("To").transform;
@@ -142,7 +142,7 @@ public class MovementTests : GameTest
     }
 
     [Fact]
-    public void Job18_PhysicsTile_GetsItsOwnMaterial()
+    public void PhysicsTile_GetsItsOwnMaterial()
     {
         var shared = new PhysicsMaterial2D("Tile");
         var rb = Level.Add<Rigidbody2D>("Tile");
@@ -157,7 +157,7 @@ public class MovementTests : GameTest
     }
 
     [Fact]
-    public void Job19_Damage_KnocksBackAwayFromAttackerThenDies()
+    public void Damage_KnocksBackAwayFromAttackerThenDies()
     {
         var player = Stage();
         var character = player.gameObject.AddComponent<Character>();
@@ -203,7 +203,7 @@ public class MovementTests : GameTest
     }
 
     [Fact]
-    public void Job20_PathFinding_CostsColoursAndWalkTowardTarget()
+    public void PathFinding_CostsColoursAndWalkTowardTarget()
     {
         Level.Player(new Vector2(100, 100));
         var (grid, astar, source) = Grid(new Vector2(-5, 1), new Vector2(7, 1));
@@ -242,7 +242,7 @@ public class MovementTests : GameTest
     }
 
     [Fact]
-    public void Job20_PathFinding_JumpsWhenTheBestStepIsUp()
+    public void PathFinding_JumpsWhenTheBestStepIsUp()
     {
         var player = Level.Player(new Vector2(100, 100));
         var (_, _, source) = Grid(new Vector2(-5, 1), new Vector2(-5, 9));

@@ -7,7 +7,7 @@ using Xunit;
 public class StoryTests : GameTest
 {
     [Fact]
-    public void Job04_Dialogue_WalksLinesWithPortraitsAndFinishes()
+    public void Dialogue_WalksLinesWithPortraitsAndFinishes()
     {
         var player = Stage();
         var dialogue = Dialogue.Instance;
@@ -37,7 +37,7 @@ public class StoryTests : GameTest
     }
 
     [Fact]
-    public void Job04_Dialogue_OneLineFileFinishesOnFirstSpace()
+    public void Dialogue_OneLineFileFinishesOnFirstSpace()
     {
         Stage();
         Dialogue.Instance.SetDialogue("Ele1");
@@ -49,7 +49,7 @@ public class StoryTests : GameTest
     }
 
     [Fact]
-    public void Job05_TalkTriggers_PromptAndOnceOrEveryEntry()
+    public void TalkTriggers_PromptAndOnceOrEveryEntry()
     {
         var player = Stage();
         var talk = Area<DialogueTrigger>(new Vector2(10, 0));
@@ -99,7 +99,7 @@ public class StoryTests : GameTest
         Enumerable.Range(0, missions.transform.childCount).Select(i => missions.transform.GetChild(i).GetComponentInChildren<TextMeshProUGUI>().text));
 
     [Fact]
-    public void Job06_Opening_DialoguesCaptionMissionThenControlBack()
+    public void Opening_DialoguesCaptionMissionThenControlBack()
     {
         Level.Ground(new Vector2(0, -5), 20);
         var player = Level.Player(Vector2.zero);
@@ -135,7 +135,7 @@ public class StoryTests : GameTest
     }
 
     [Fact]
-    public void Job07_Missions_DoorAndClimbLeadToTheLastMission()
+    public void Missions_DoorAndClimbLeadToTheLastMission()
     {
         var player = Stage();
         var missions = Level.Missions();
@@ -175,7 +175,7 @@ public class StoryTests : GameTest
     }
 
     [Fact]
-    public void Job07_Missions_AddTwiceKeepsOneDeleteClearsFlag()
+    public void Missions_AddTwiceKeepsOneDeleteClearsFlag()
     {
         Stage();
         var missions = Level.Missions();
@@ -192,7 +192,7 @@ public class StoryTests : GameTest
     }
 
     [Fact]
-    public void Job08_Ending_FadesSwitchesMusicAndLoadsSceneZero()
+    public void Ending_FadesSwitchesMusicAndLoadsSceneZero()
     {
         var player = Stage();
         bool loaded = false;
@@ -222,7 +222,7 @@ public class StoryTests : GameTest
     }
 
     [Fact]
-    public void Job09_QuestionBox_ClickAddsThePointOnce()
+    public void QuestionBox_ClickAddsThePointOnce()
     {
         var camera = Level.Camera();
         var player = Stage();
@@ -267,7 +267,7 @@ public class StoryTests : GameTest
     }
 
     [Fact]
-    public void Job10_Stats_CarryToTheNextSceneAndDontkillSurvives()
+    public void Stats_CarryToTheNextSceneAndDontkillSurvives()
     {
         var player = Stage();
         Level.Add<Dontkill>("Keep");

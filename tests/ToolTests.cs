@@ -6,7 +6,7 @@ using Xunit;
 public class ToolTests : GameTest
 {
     [Fact]
-    public void Job21_Pool_SpawnsInsideTheRectangleKeepsAboutSixAndHoverGrows()
+    public void Pool_SpawnsInsideTheRectangleKeepsAboutSixAndHoverGrows()
     {
         var camera = Level.Camera();
         var square = new GameObject("Square");
@@ -32,7 +32,7 @@ public class ToolTests : GameTest
     }
 
     [Fact]
-    public void Job22_HelpButton_StartsHiddenAndEachClickToggles()
+    public void HelpButton_StartsHiddenAndEachClickToggles()
     {
         var help = Level.Add<HelpButton>("Help");
         help.helpText = new GameObject("HelpText");
@@ -45,7 +45,7 @@ public class ToolTests : GameTest
     }
 
     [Fact]
-    public void Job23_Dropdown_ShowsBothValuesOrAsksForASelection()
+    public void Dropdown_ShowsBothValuesOrAsksForASelection()
     {
         var sample = Level.Add<DropdownSample>("Sample");
         var text = Level.Text("Text", null);
