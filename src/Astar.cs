@@ -149,7 +149,6 @@ public class Astar : MonoBehaviour
     {
         sourceX = sourceObject.transform.position.x;
         sourceY = sourceObject.transform.position.y;
-        Vector2 sourPos = new Vector2(sourceX, sourceY);
         // Rounds the offset, then divides and truncates toward zero. With cell size 2 and an
         // offset of 3.4: 3 / 2 = 1.5, giving cell 1.
         sourceGridX = (int)(Mathf.Round(sourceX - transformX) / cellSizeX);
@@ -173,8 +172,6 @@ public class Astar : MonoBehaviour
     {
         targetX = Target.transform.position.x;
         targetY = Target.transform.position.y;
-        Vector2 targetPos = new Vector2(targetX, targetY);
-        
         targetGridX = (int)(Mathf.Round(targetX - transformX) / cellSizeX);
         targetGridY = (int)(Mathf.Round(targetY - transformY) / cellSizeY);
     }
@@ -331,20 +328,18 @@ public class Astar : MonoBehaviour
     //判定方向
     Vector2 MoveCount()
     {
-        int n = 0;
-        int tempCost = 0;
+        int bestIndex = 0;
         // Each later direction is compared with the current best using a strict less-than, so ties
         // keep the earlier entry in sroundNum. The call also overwrites selectGrid.
         for (int i = 0; i < sroundNum.Length-1; i++)
         {
-            if (FCost(sroundNum[i+1]) < FCost(sroundNum[tempCost]))
+            if (FCost(sroundNum[i+1]) < FCost(sroundNum[bestIndex]))
             {
-                tempCost = i+1;
+                bestIndex = i+1;
             }
         }
-        n = sroundNum[tempCost];
-        selectGrid = n;
-        return DirGridCount(n);
+        selectGrid = sroundNum[bestIndex];
+        return DirGridCount(selectGrid);
     }
 
     void FixMove()
